@@ -12,7 +12,7 @@ namespace CultureInfoMapGenerator
         {
             string sPath = args.Length > 0 ? args[0] : Environment.CurrentDirectory;
 
-            string sFile = sPath + "\\CultureTable.CultureInfoMap.cpp";
+            string sFile = Path.Combine(sPath, "CultureTable.CultureInfoMap.cpp");
             // FileMode.Create overwrites any existing output file.
             FileStream fs = new FileStream(sFile, FileMode.Create);
             using (fs)
